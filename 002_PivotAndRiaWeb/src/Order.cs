@@ -1,7 +1,7 @@
 namespace PivotAndRia.Web
 {
     using System;
-    using System.Data.Objects.DataClasses;
+    using System.Data.Entity.Core.Objects.DataClasses;
     using System.Runtime.Serialization;
     using System.ComponentModel.DataAnnotations;
 
@@ -82,7 +82,7 @@ namespace PivotAndRia.Web
             }
             set
             {
-                if (_Product != value)
+                if (_Product != value || value == null)
                 {
                     ReportPropertyChanging("Product");
                     // The false argument means the value is not nullable; passing null throws
@@ -107,7 +107,7 @@ namespace PivotAndRia.Web
             }
             set
             {
-                if (_Country != value)
+                if (_Country != value || value == null)
                 {
                     ReportPropertyChanging("Country");
                     // Null is rejected here as for Product, since Country is part of the key and

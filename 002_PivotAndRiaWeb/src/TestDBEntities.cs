@@ -1,7 +1,7 @@
 namespace PivotAndRia.Web
 {
-    using System.Data.Objects;
-    using System.Data.EntityClient;
+    using System.Data.Entity.Core.Objects;
+    using System.Data.Entity.Core.EntityClient;
     using System.Xml.Serialization;
     
 
