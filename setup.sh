@@ -7,7 +7,7 @@ cd "$(dirname "$0")"
 if ! command -v mono >/dev/null; then
     apt-get update -q && DEBIAN_FRONTEND=noninteractive apt-get install -y -q mono-devel
 fi
-pg_ctlcluster 15 main start 2>/dev/null || pg_ctlcluster 15 main status >/dev/null
+pg_ctlcluster 15 main start >/dev/null 2>&1 || pg_ctlcluster 15 main status >/dev/null
 as_postgres() { runuser -u postgres -- psql -v ON_ERROR_STOP=1 -tAc "$1"; }
 [ "$(as_postgres "SELECT 1 FROM pg_roles WHERE rolname = 'pivot'")" = 1 ] || as_postgres "CREATE ROLE pivot LOGIN PASSWORD 'pivot'"
 [ "$(as_postgres "SELECT 1 FROM pg_database WHERE datname = 'TestDB'")" = 1 ] || as_postgres 'CREATE DATABASE "TestDB" OWNER pivot'

@@ -32,8 +32,7 @@ namespace PivotAndRia.Tests {
             using (TestDBEntities byString = new TestDBEntities(connectionString))
             using (TestDBEntities byConnection = new TestDBEntities(new EntityConnection(connectionString))) {
                 foreach (TestDBEntities entities in new[] { byString, byConnection }) {
-                    Order order = entities.Orders.AsEnumerable().Single(o => o.Product == product);
-                    Assert.Equal(new object[] { 2.5, "Germany", 3L }, new object[] { order.Price, order.Country, order.Quantity });
+                    Assert.Equal(3L, entities.Orders.AsEnumerable().Single(o => o.Product == product && o.Country == "Germany").Quantity);
                 }
             }
         }

@@ -12,12 +12,7 @@ namespace System.ServiceModel.DomainServices.Server
 
     public abstract class DomainService : IDisposable
     {
-        public void Dispose()
-        {
-            Dispose(true);
-        }
-
-        protected virtual void Dispose(bool disposing)
+        public virtual void Dispose()
         {
         }
     }
@@ -44,13 +39,12 @@ namespace System.ServiceModel.DomainServices.EntityFramework
             }
         }
 
-        protected override void Dispose(bool disposing)
+        public override void Dispose()
         {
-            if (disposing && objectContext != null)
+            if (objectContext != null)
             {
                 objectContext.Dispose();
             }
-            base.Dispose(disposing);
         }
     }
 }

@@ -79,14 +79,15 @@ namespace StubServer
                 return TypeUsage.CreateDefaultTypeUsage(PrimitiveType.GetEdmPrimitiveType(((PrimitiveType)storeType.EdmType).PrimitiveTypeKind));
             }
 
+            // Not asked for by what the model does.
             public override TypeUsage GetStoreType(TypeUsage edmType)
             {
-                return TypeUsage.CreateDefaultTypeUsage(GetStoreTypes().First(type => type.PrimitiveTypeKind == ((PrimitiveType)edmType.EdmType).PrimitiveTypeKind));
+                throw new NotSupportedException();
             }
 
             protected override XmlReader GetDbInformation(string informationType)
             {
-                throw new NotSupportedException(informationType);
+                throw new NotSupportedException();
             }
         }
     }
