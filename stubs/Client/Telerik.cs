@@ -57,16 +57,17 @@ namespace Telerik.Pivot.DataProviders {
         public List<PropertyAggregateDescription> AggregateDescriptions { get; private set; }
 
         internal IEnumerable<string> Table() {
-            List<object> items = (ItemsSource ?? new object[0]).Cast<object>().ToList();
             string aggregate = AggregateDescriptions[0].PropertyName;
-            List<string> rows = items.Select(i => Group(i, RowGroupDescriptions)).Distinct().OrderBy(r => r).ToList();
-            List<string> columns = items.Select(i => Group(i, ColumnGroupDescriptions)).Distinct().OrderBy(c => c).ToList();
+            List<Tuple<string, string, double>> items = (ItemsSource ?? new object[0]).Cast<object>()
+                .Select(i => Tuple.Create(Group(i, RowGroupDescriptions), Group(i, ColumnGroupDescriptions), Convert.ToDouble(Value(i, aggregate)))).ToList();
+            List<string> rows = items.Select(i => i.Item1).Distinct().OrderBy(r => r).ToList();
+            List<string> columns = items.Select(i => i.Item2).Distinct().OrderBy(c => c).ToList();
             List<string> lines = new List<string> { Line(new[] { "Sum of " + aggregate }.Concat(columns).Concat(new[] { "Grand Total" })) };
             foreach (string row in rows.Concat(new string[] { null })) {
                 List<string> cells = new List<string> { row ?? "Grand Total" };
                 foreach (string column in columns.Concat(new string[] { null })) {
-                    List<object> cell = items.Where(i => (row == null || Group(i, RowGroupDescriptions) == row) && (column == null || Group(i, ColumnGroupDescriptions) == column)).ToList();
-                    cells.Add(cell.Count == 0 ? "" : cell.Sum(i => Convert.ToDouble(Value(i, aggregate))).ToString(CultureInfo.InvariantCulture));
+                    List<Tuple<string, string, double>> cell = items.Where(i => (row == null || i.Item1 == row) && (column == null || i.Item2 == column)).ToList();
+                    cells.Add(cell.Count == 0 ? "" : cell.Sum(i => i.Item3).ToString(CultureInfo.InvariantCulture));
                 }
                 lines.Add(Line(cells));
             }
