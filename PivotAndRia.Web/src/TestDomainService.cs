@@ -4,7 +4,6 @@ namespace PivotAndRia.Web
     using System.ServiceModel.DomainServices.EntityFramework;
     using System.ServiceModel.DomainServices.Hosting;
     using System.ServiceModel.DomainServices.Server;
-    using PivotAndRia.Web;
 
     /// <summary>
     /// Exposes this service to the browser client, which gets generated proxies for its query

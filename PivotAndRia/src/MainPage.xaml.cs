@@ -11,7 +11,7 @@ namespace PivotAndRia {
             // Load is asynchronous; the callback runs on the UI thread after the reply, so the
             // indicator stays busy until then.
             context.Load<Order>(context.GetOrdersQuery(), orders => {
-                ((Resources["LocalDataSourceProvider"]) as Telerik.Pivot.DataProviders.LocalDataSourceProvider).ItemsSource = orders.Entities;
+                (Resources["LocalDataSourceProvider"] as Telerik.Pivot.DataProviders.LocalDataSourceProvider).ItemsSource = orders.Entities;
                 // The indicator is cleared even when the load fails, leaving an empty pivot with
                 // no error shown.
                 BusyIndicator.IsBusy = false;
